@@ -38,7 +38,7 @@ public class CarUserControl : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (WinLost.StartBattle && NGameMenu.Instance.State == GameState.Game)
+        if (WinLost.StartBattle && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Normal)
         {
 
 

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine.Purchasing;
+
+[Serializable]
+public class PELLATORItemNonconsumable : PELLATORItemBase
+{
+	public PELLATORItemNonconsumable() { type = ProductType.NonConsumable; }
+}

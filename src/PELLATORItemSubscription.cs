@@ -1,0 +1,8 @@
+using System;
+using UnityEngine.Purchasing;
+
+[Serializable]
+public class PELLATORItemSubscription : PELLATORItemBase
+{
+	public PELLATORItemSubscription() { type = ProductType.Subscription; }
+}
