@@ -58,6 +58,7 @@ public class ArmorShop : MonoBehaviour {
 				// Clicking the armour that is already equipped changes nothing.
 				if(clickedArmor != selectedArmor){
 					selectedArmor = clickedArmor;
+					PlayerPrefsHelper.SetInt("SelectedArmor", selectedArmor);
 					if(clickedArmor != 1){
 						EquipedState[0] = false;
 						EquipedState[1] = true;

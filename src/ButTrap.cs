@@ -4,7 +4,7 @@ using UnityEngine;
 /// One-shot trap that fires when the player comes within 10 units.
 /// </summary>
 public class ButTrap : MonoBehaviour {
-    float distanceToPlayer;
+    float distanceToPlayer = float.MaxValue;
     Transform target;
     public GameObject DestroyParticles;
     TweenPosition TP;

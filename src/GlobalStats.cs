@@ -46,14 +46,14 @@ public class GlobalStats : MonoBehaviour {
 	private void Update() {
 	}
 	public void GetSilver(int silver) {
-		PlayerPrefsHelper.SetInt("SilverMoney", PlayerPrefsHelper.GetInt("SilverMoney", 90129012) + silver);
+		PlayerPrefsHelper.SetInt("SilverMoney", PlayerPrefsHelper.GetInt("SilverMoney", 0) + silver);
 		Silver = Silver + silver;
 		if (EnemysCounter == null) {
 			MenuController.Instance.RefreshMoney ();
 		}
 	}
 	public void GetGold(int gold) {
-		PlayerPrefsHelper.SetInt("GoldMoney", PlayerPrefsHelper.GetInt("GoldMoney", 90129012) + gold);
+		PlayerPrefsHelper.SetInt("GoldMoney", PlayerPrefsHelper.GetInt("GoldMoney", 0) + gold);
 		Gold = Gold + gold;
 		MenuController.Instance.RefreshMoney ();
 	}

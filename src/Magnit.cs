@@ -29,14 +29,6 @@ public class Magnit : MonoBehaviour
         if (BotName != 10) { DPSmeter.Instance.BotsDps[BotName] += Damage; }
         if (ABScript.CurHp <= 10)
         {
-            // The captured part is parented here, untagged and has its collider disabled.
-            target.transform.parent = transform;
-            target.tag = "Untagged";
-            rb.centerOfMass = new Vector3(0, 0,0 );
-            // i counts captured parts and indexes allElements.
-            allElements[i] = target;
-            target.GetComponent<BoxCollider>().enabled = false;
-            i += 1;
             // stopper limits the achievement check to the first capture.
             if (stopper == false)
             {
@@ -48,6 +40,14 @@ public class Magnit : MonoBehaviour
                 }
                 stopper = true;
             }
+            // The captured part is parented here, untagged and has its collider disabled.
+            target.transform.parent = transform;
+            target.tag = "Untagged";
+            rb.centerOfMass = new Vector3(0, 0,0 );
+            // i counts captured parts and indexes allElements.
+            allElements[i] = target;
+            target.GetComponent<BoxCollider>().enabled = false;
+            i += 1;
         }
 
     }

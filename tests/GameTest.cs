@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
@@ -65,5 +66,31 @@ public abstract class GameTest : IDisposable
 		var box = Add<BoxCollider>(Obj(tag, tag, parent));
 		box.transform.position = position;
 		return box;
+	}
+
+	static readonly string[] sounds = { "321", "win", "lose", "9success", "r2d2_death", "crash_car", "crash_barrier", "debris2", "debris3", "What", "Ah", "How", "Oh no" };
+
+	/// <summary>Adds the objects a battle scene holds for its scripts (sound, menus, stats, win/loss on playerHp, 23 achievements, 20 levels, ads, 5 DPS slots).</summary>
+	protected static WinLost Battle(ArmorBeh playerHp = null)
+	{
+		Add<SoundPlayer>(s => s.Clips = Array.ConvertAll(sounds, n => new AudioClip(n, 1)));
+		Add<NGameMenu>(); Add<PlatformController>(); Add<AdController>();
+		Add<GlobalStats>(g => g.EnemysCounter = Label("enemies"));
+		var popup = Add<TweenScale>(Obj("popup", null, null, typeof(Image)));
+		popup.gameObject.SetActive(false);
+		Add<AchivEvents>(a => { a.MainAchivWindow = Objs(1, false)[0]; a.MainEvent = popup; a.OkImage = Add<TweenScale>(Obj("ok")); a.AllAchiv = Enumerable.Range(0, 23).Select(i => Art("achiv" + i)).ToArray(); a.Discription = Label("discription"); });
+		Add<LevelLoader>(l => { l.Levels = Objs(20, false); l.UltimateButton = Obj("ultimate"); });
+		var dps = Add<DPSmeter>(d => { d.BotsDps = new float[5]; d.Sliders = new Slider[5]; });
+		for (int i = 0; i < 5; i++) { dps.Sliders[i] = Bar(); Label().transform.parent = dps.transform; }
+		playerHp ??= Add<ArmorBeh>(a => { a.Player = true; a.MaxHp = 100; a.Armor = new GameObject[0]; });
+		UTweenAlpha Splash() { var go = Obj("splash"); go.SetActive(false); return Add<UTweenAlpha>(go); }
+		return Add<WinLost>(w =>
+		{
+			w.PlayerHp = playerHp; w.TimeTostartLabel = Label("timeToStart"); w.DiePlayer = Engine.Prefab("diePlayer");
+			w.WinSplash = Splash(); w.LoseSplash = Splash(); w.LoseImage = Picture(); w.LosesSprites = new[] { Art("lose") };
+			w.WinImage = Picture(); w.WinsSprites = new[] { Art("win") }; w.LeftTutor = Obj("leftTutor"); w.RightTutor = Obj("rightTutor");
+			w.Achivments = Objs(23, false); w.AchivmentsReleased = new int[23]; w.WinsContainers = Objs(6, false);
+			w.EnterBattle = Objs(1, false)[0]; w.EnterGarage = Objs(1, false)[0]; w.SilverRevard = Label("silver");
+		});
 	}
 }

@@ -219,7 +219,7 @@ namespace UnityEngine
 				foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
 				foreach (var c in go.components.ToList()) DestroyNow(c);
 				go.transform.parent?.children.Remove(go.transform);
-				go.destroyed = true;
+				go.destroyed = go.transform.destroyed = true;
 				objects.Remove(go);
 				return;
 			}

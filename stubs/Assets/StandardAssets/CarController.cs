@@ -1,4 +1,5 @@
-// Stand-in for the engine's standard-assets car controller: a small kinematic car that turns and moves its own transform.
+// Stand-in for the engine's standard-assets car controller: a small kinematic car that turns and moves its own transform,
+// and, given a Length, is solid: it stops short (half its Length from its pivot) of another object's collider in its way.
 using UnityEngine;
 
 public class CarController : MonoBehaviour
@@ -6,6 +7,7 @@ public class CarController : MonoBehaviour
 	public float MaxSpeed = 10f;
 	public float Acceleration = 1f;
 	public float TurnSpeed = 90f;
+	public float Length;
 
 	public float CurrentSpeed { get; private set; }
 
@@ -16,6 +18,10 @@ public class CarController : MonoBehaviour
 		float target = handbrake > 0f ? 0f : throttle * MaxSpeed;
 		CurrentSpeed = Mathf.Lerp(CurrentSpeed, target, Acceleration * Time.deltaTime);
 		transform.Rotate(new Vector3(0f, steering * TurnSpeed * Time.deltaTime * CurrentSpeed / MaxSpeed, 0f));
-		transform.position += transform.forward * CurrentSpeed * Time.deltaTime;
+		float step = CurrentSpeed * Time.deltaTime;
+		if (Length > 0f && Physics.Raycast(transform.position, transform.forward * (step < 0f ? -1f : 1f), out var hit, Mathf.Abs(step) + Length / 2f) && hit.transform.root != transform.root)
+			CurrentSpeed = 0f;
+		else
+			transform.position += transform.forward * step;
 	}
 }
