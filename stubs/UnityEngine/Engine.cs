@@ -255,7 +255,7 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			GameObject Copy(GameObject s)
 			{
-				var g = new GameObject(s.name, s.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]) { tag = s.tag, layer = s.layer };
+				var g = new GameObject(s.name, s.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]) { tag = s.tag };
 				map[s] = g;
 				map[s.transform] = g.transform;
 				foreach (var c in s.components.Where(c => !(c is Transform)))

@@ -134,7 +134,6 @@ namespace UnityEngine
 		public readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
 		public float speed = 1f;
 		public void SetTrigger(string name) => parameters[name] = true;
-		public void ResetTrigger(string name) => parameters[name] = false;
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v;
 	}
@@ -151,13 +150,10 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public float spatialBlend;
-		public float pitch = 1f;
-		public bool loop, mute, playOnAwake;
 		public bool isPlaying { get; private set; }
 		public readonly List<(AudioClip clip, float volume)> oneShots = new List<(AudioClip, float)>();
 		public void Play() => isPlaying = clip != null;
 		public void Pause() => isPlaying = false;
-		public void UnPause() => isPlaying = clip != null;
 		public void Stop() => isPlaying = false;
 		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) => oneShots.Add((oneShot, volumeScale * volume));
 	}
@@ -177,7 +173,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material;
 	}
 

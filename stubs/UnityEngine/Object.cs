@@ -38,7 +38,6 @@ namespace UnityEngine
 		internal bool keep, prefab;
 		bool active = true;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; internal set; }
 		public GameObject gameObject => this;
 
@@ -144,7 +143,6 @@ namespace UnityEngine
 			}
 		}
 		internal void SetEnabledInternal(bool value) => isEnabled = value;
-		public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -155,17 +153,15 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName), methodName);
 		public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.method == methodName);
-		public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
 
 		public static void print(object message) => Debug.Log(message);
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
@@ -191,12 +187,10 @@ namespace UnityEngine
 				if (before != null) Engine.ChangedActivity(before, Engine.LiveBehaviours(gameObject));
 			}
 		}
-		public void SetParent(Transform p) => parent = p;
 		internal void Attach(Transform p) { parentTransform = p; p.children.Add(this); }
 		public Transform root => parentTransform == null ? this : parentTransform.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
 		public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 		public Vector3 position
@@ -210,7 +204,6 @@ namespace UnityEngine
 			set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
@@ -225,7 +218,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-		public void Translate(Vector3 d) => position += rotation * d;
 	}
 
 	public class RectTransform : Transform

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		internal virtual float? Cast(Ray ray) => null;
 	}
 
@@ -47,7 +46,6 @@ namespace UnityEngine
 		public Vector3 point;
 		public float distance;
 		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.GetComponentInParent<Rigidbody>();
 	}
 
 	public static class Physics
@@ -68,12 +66,9 @@ namespace UnityEngine
 			Raycast(new Ray(start, end - start), out hit, Vector3.Distance(start, end));
 	}
 
-	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public bool isKinematic;
 		public bool freezeRotation;
@@ -83,12 +78,5 @@ namespace UnityEngine
 		{
 			if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime;
 		}
-	}
-
-	public class Collision
-	{
-		public Collider collider;
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 	}
 }
