@@ -159,7 +159,7 @@ public class ArmorBeh : MonoBehaviour
 	private void Update()
 	{
 		if (enemySlider != null && Camera.main != null) {
-			Vector3 forward = transform.TransformDirection (transform.forward);
+			Vector3 forward = transform.forward;
 			Vector3 toOther = player.position - transform.position;
 			// The bar hides while paused, when the target lies behind (dot below -0.5) or beyond
 			// 25 units.

@@ -43,10 +43,10 @@ public class BotLevelsRace : MonoBehaviour
     {
         if (!BCScript.Die)
         {
-            if (distanceToPoint < 6f)
+            if (distanceToPoint < 6f && curStage < allTarget.Length - 1)
             {
-                // Within 6 units the next checkpoint becomes the target; after the last one the
-                // index runs past the array.
+                // Within 6 units the next checkpoint becomes the target; the last one stays the
+                // target.
                 curStage++;
                 CurTarget = allTarget[curStage];
                 // Recomputed at once so the old, short distance cannot advance more than one

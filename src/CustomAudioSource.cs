@@ -33,6 +33,7 @@ public class CustomAudioSource : MonoBehaviour
         {
             // The inspector volume is kept as the base, e.g. base 0.8 with setting 0.5 gives 0.4.
             preferredVolume = source.volume;
+            HandleSoundVolumeChanged();
             if (ForceSpartialBlend)
             {
                 source.spatialBlend = 1f;

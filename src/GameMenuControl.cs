@@ -88,6 +88,7 @@ public class GameMenuControl : MonoBehaviour {
 		}
 
 		AdController.Instance.ShowAd();
+		Time.timeScale = 1;
 		CustomLevelLoader.LoadLevel ("menu");
 	}
 

@@ -73,6 +73,10 @@ public class InappController : MonoBehaviour {
 	}
 
 	public void BuySmallGoldPack(){
+		if (!getInit) {
+			showNetFail ();
+			return;
+		}
 		
 		PELLATORStoreManager.Instance.BuyItem(PELLATORStoreManager.Instance.FindItemByID("0"), (PELLATORItemBase item) =>
 			{
@@ -86,6 +90,10 @@ public class InappController : MonoBehaviour {
 	}
 
 	public void BuyMediumGoldPack(){
+		if (!getInit) {
+			showNetFail ();
+			return;
+		}
 		PELLATORStoreManager.Instance.BuyItem(PELLATORStoreManager.Instance.FindItemByID("1"), (PELLATORItemBase item) =>
 			{
 				OnDone(item);
@@ -98,6 +106,10 @@ public class InappController : MonoBehaviour {
 	}
 
 	public void BuyLargeGoldPack(){
+		if (!getInit) {
+			showNetFail ();
+			return;
+		}
 		PELLATORStoreManager.Instance.BuyItem(PELLATORStoreManager.Instance.FindItemByID("2"), (PELLATORItemBase item) =>
 			{
 				OnDone(item);

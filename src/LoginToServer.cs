@@ -73,11 +73,9 @@ public class LoginToServer : MonoBehaviour
             form.AddField("userID", string.Empty);
 
             WWW w = new WWW(serverURL + "userID/" + "?userID=" + PlayerPrefsHelper.GetString("LoginId") + "&appName=RobotFightingMinibot", form);
-            // isDone is true after the yield, so the branch below always runs, even when the
-            // request failed.
             yield return w;
 
-            if (w.isDone)
+            if (string.IsNullOrEmpty(w.error))
             {
 
                 Debug.Log(w.text);
@@ -104,12 +102,10 @@ public class LoginToServer : MonoBehaviour
 
             yield return w;
 
-            if (w.isDone)
+            if (string.IsNullOrEmpty(w.error))
             {
 
                 Debug.Log(w.text);
-                // The reply text is saved as the LoginId with no check, so an error body would be
-                // saved too.
                 PlayerPrefsHelper.SetString("LoginId", w.text);
                 UserId.text = w.text;
                 w.Dispose();

@@ -8,7 +8,7 @@ public class RestartOnCollisions : MonoBehaviour {
     public GameObject RaysSpot;
     private Transform[] allRays;
     private float[] collTimer;
-    RaycastHit hit;
+    RaycastHit[] hits;
 
     // Use this for initialization
     void Start () {
@@ -16,6 +16,7 @@ public class RestartOnCollisions : MonoBehaviour {
         // Includes the RaysSpot transform itself, which also casts a ray.
         allRays = RaysSpot.GetComponentsInChildren<Transform>();
         collTimer = new float[allRays.Length];
+        hits = new RaycastHit[allRays.Length];
 	}
 	
 	// Update is called once per frame
@@ -24,7 +25,7 @@ public class RestartOnCollisions : MonoBehaviour {
         {
             Debug.DrawLine(allRays[i].position, allRays[i].position + 0.5f * allRays[i].forward);
             // The 0.5 length must match the DrawLine above to show the probe correctly.
-            if (Physics.Raycast(new Ray(allRays[i].position, allRays[i].forward), out hit, 0.5f))
+            if (Physics.Raycast(new Ray(allRays[i].position, allRays[i].forward), out hits[i], 0.5f))
             {
                 collTimer[i] += Time.deltaTime;
             }
@@ -41,9 +42,8 @@ public class RestartOnCollisions : MonoBehaviour {
             {
 
               
-                // hit holds the last ray cast this frame, not necessarily ray i; contact with a
-                // BotsLevelNormal opponent does not reset.
-                if (hit.collider == null || hit.collider.GetComponentInParent<BotsLevelNormal>() == null)
+                // Contact with a BotsLevelNormal opponent does not reset.
+                if (hits[i].collider == null || hits[i].collider.GetComponentInParent<BotsLevelNormal>() == null)
                     RestScript.SetRestart();
 
                 collTimer[i] = 0;

@@ -100,7 +100,7 @@ public class ShootShoker : MonoBehaviour
     void ResetCamera()
     {
         autoCamScript.SetTarget(GameObject.FindGameObjectWithTag("Player").transform);
-        if (targetBotControl != null)
+        if (targetBotControl != null && targetBotControl.NormalBot)
         {
             targetBotControl.enabled = true;
             targetBotUserControl.enabled = false;

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 public class UltimateAttack : MonoBehaviour {
 
     bool active;
+    float activeLeft;
 
     /// <summary>
     /// Static, so all instances share one value. Start resets it to 1 because static fields keep
@@ -65,9 +66,9 @@ public class UltimateAttack : MonoBehaviour {
                 transform.localScale += new Vector3(Time.deltaTime, Time.deltaTime, Time.deltaTime);
             }
 
-            if (ActiveTime > 0f)
+            if (activeLeft > 0f)
             {
-                ActiveTime -= Time.deltaTime;
+                activeLeft -= Time.deltaTime;
             }
             else
             {
@@ -102,6 +103,7 @@ public class UltimateAttack : MonoBehaviour {
 
             QDamage = 10;
             active = true;
+            activeLeft = ActiveTime;
             CurCd = Cd;
             UltimateParticle.SetActive(true);
 

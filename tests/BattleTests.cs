@@ -148,7 +148,8 @@ public class BattleTests : GameTest
 		GameMenuControl menu = null;
 		PlayerPrefs.SetInt("ComplateLevel0", 2);
 		Engine.Register("menu", () => { });
-		Load(() => { Arena(); Bot(new Vector3(0, 0, 10)); menu = Add<GameMenuControl>(m => { m.PausePanel = Obj("pause"); m.UserControll = Obj("stick"); m.WinContainer = Obj("won"); m.LoseContainer = Obj("lost"); m.ShopWindow = Obj("shop"); m.Normals = Obj("offers"); }); });
+		Action battle = () => { Arena(); Bot(new Vector3(0, 0, 10)); menu = Add<GameMenuControl>(m => { m.PausePanel = Obj("pause"); m.UserControll = Obj("stick"); m.WinContainer = Obj("won"); m.LoseContainer = Obj("lost"); m.ShopWindow = Obj("shop"); m.Normals = Obj("offers"); }); };
+		Load(battle);
 		var game = NGameMenu.Instance;
 		game.OnPauseButton_Click();
 		Engine.Frame();
@@ -180,6 +181,12 @@ public class BattleTests : GameTest
 		Assert.Equal("menu", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("SkipMainMenu"));
 		Assert.Equal(1, PlayerPrefs.GetInt("GirlTutor"));
+
+		Load(battle);
+		NGameMenu.Instance.OnPauseButton_Click();
+		Engine.Frame();
+		menu.OnMenuButtonClick();
+		Assert.Equal(("menu", 1f), (Application.loadedLevelName, Time.timeScale));
 	}
 
 	[Fact]
@@ -203,6 +210,20 @@ public class BattleTests : GameTest
 		Engine.Run(1);
 		Assert.InRange(car.CurrentSpeed / speed, 0.2f, 0.5f);
 		Assert.Equal(yaw, car.transform.eulerAngles.y, 3);
+
+		Load(() =>
+		{
+			Bot(new Vector3(0, 0, 50));
+			var parked = Car("Bot", new Vector3(0, 0, 8));
+			Box("ArmorCollider", parked.transform.position, parked);
+			var level = Obj("level");
+			foreach (var c in new[] { parked.transform, Arena().transform.parent }) c.parent = level.transform;
+		});
+		car = GameObject.FindGameObjectWithTag("Player").GetComponent<CarController>();
+		car.Length = 2;
+		(Input.axes["Vertical"], Input.axes["Horizontal"]) = (1, 0);
+		Engine.Run(8);
+		Assert.InRange(car.transform.position.z, 5.5f, 6.5f);
 	}
 
 	[Fact]
@@ -293,6 +314,9 @@ public class BattleTests : GameTest
 		Assert.Same(points.GetChild(1), racer.CurTarget);
 		Assert.InRange(racer.transform.position.z, 20, 40);
 		Assert.InRange(racer.transform.position.x, 60, 70);
+		Engine.Run(8);
+		Assert.Same(points.GetChild(2), racer.CurTarget);
+		Assert.Empty(Engine.exceptions);
 
 		BotControl waiting = null, falling = null, boss = null;
 		Load(() =>
@@ -400,6 +424,20 @@ public class BattleTests : GameTest
 		Assert.Equal(new[] { 10, 10, 10, 1, 1, 1 }, new[] { 0, 2, 10, 13, 18, 21 }.Select(n => PlayerPrefs.GetInt("achivNumber" + n)));
 		Engine.Run(8);
 		Assert.True(hypnotised.enabled && !hypnotised.GetComponent<CarUserControl>().enabled && hypnotised.GetComponent<BotsLevelNormal>().enabled);
+
+		BotsLevelRampa ramp = null;
+		ShootShoker gun = null;
+		Load(() =>
+		{
+			var player = Arena().transform.parent;
+			ramp = Add<BotsLevelRampa>(Armour(Bot(new Vector3(4, 0, 5.9f), 180, b => b.NormalBot = false), 1000).BotController.gameObject);
+			gun = Weapon<ShootShoker>(player, new Vector3(4, 0, 5), w => { w.Damage = 5; w.Bullet = Obj("bullet").transform; w.SpawnPoint = w.transform; w.autoCamScript = cam; });
+		});
+		Engine.Run(2.5f);
+		Assert.False(ramp.enabled);
+		Engine.Run(10);
+		Assert.True(ramp.enabled && ramp.GetComponent<BotControl>().enabled);
+		Assert.Equal(gun.transform.position, gun.Bullet.position);
 	}
 
 	static void Hit(Component weapon, int steps)
@@ -463,5 +501,12 @@ public class BattleTests : GameTest
 		Engine.Run(2);
 		Assert.True(gui.CameraErrorEffect.enabled && gui.MainTitle.gameObject.activeSelf && gui.Errors.All(e => e.gameObject.activeSelf));
 		Assert.Equal(new Color[] { Color.white, gui.Yellow }, gui.ArmorsImage.Select(i => i.color));
+
+		ArmorBeh facing = null;
+		Load(() => { Arena(); facing = Armour(Bot(new Vector3(0, 0, 3), 180), 100, true); });
+		facing.CurHp = 95;
+		Engine.Run(0.5f);
+		bar = GameObject.FindGameObjectWithTag("MainCanvas").transform.GetComponentsInChildren<Slider>(true).Single();
+		Assert.Equal((true, 0.95f), (bar.gameObject.activeSelf, bar.value));
 	}
 }

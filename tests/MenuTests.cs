@@ -293,6 +293,11 @@ public class MenuTests : GameTest
 		g.Sound.value = 1;
 		g.SetSoundVolume();
 		Assert.Equal((true, true, .8f), (UserSettings.SoundEnabled, engine.enabled, engine.volume));
+
+		g.Sound.value = .5f;
+		g.SetSoundVolume();
+		Load(() => (engine = Add<CustomAudioSource>(c => c.AutoPlay = true).GetComponent<AudioSource>()).volume = .8f, "menu");
+		Assert.Equal(.4f, engine.volume, 4);
 	}
 
 	static PELLATORStoreManager Store(bool fake = false) => Add<PELLATORStoreManager>(s =>
@@ -324,6 +329,8 @@ public class MenuTests : GameTest
 		Engine.Run(.5f);
 		Assert.Equal(new[] { "0.99€", "4.99€", "9.99€" }, c.Prices.Select(t => t.text));
 		Assert.Equal("Large Pack Of Gold", c.Titles[2].text);
+		c.BuySmallGoldPack();
+		Assert.Equal("10", On(c.NoNet, c.NormalsInnap));
 
 		PELLATORStoreManager.Instance = null;
 		List("0", "1", "2");
@@ -440,7 +447,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void LoginRegistersThenReusesTheIdCountsClicksOrShowsNoInternet()
 	{
-		var proxy = Environment.GetEnvironmentVariable("http_proxy");
+		var (proxy, stdout, log) = (Environment.GetEnvironmentVariable("http_proxy"), Console.Out, new System.IO.StringWriter());
 		try
 		{
 			LoginToServer l = null;
@@ -453,6 +460,12 @@ public class MenuTests : GameTest
 			};
 			var device = SystemInfo.deviceUniqueIdentifier;
 			string id;
+			Console.SetOut(log);
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:1");
+			Load(scene, "menu");
+			Engine.Run(5);
+			Until(() => log.ToString().Contains("no inet"));
+			Assert.Equal((false, ""), (PlayerPrefs.HasKey("LoginId"), l.UserId.text));
 			using (var s = GameServer.Start(0))
 			{
 				Environment.SetEnvironmentVariable("http_proxy", $"http://127.0.0.1:{s.Port}");
@@ -487,7 +500,7 @@ public class MenuTests : GameTest
 			Assert.Equal("01", On(l.LoadingPannel, l.NoInternetPannel));
 			Assert.Equal(("check connection", false, ""), (l.NoInternetText.text, l.MenuCanvas.enabled, l.UserId.text));
 		}
-		finally { Environment.SetEnvironmentVariable("http_proxy", proxy); }
+		finally { Environment.SetEnvironmentVariable("http_proxy", proxy); Console.SetOut(stdout); }
 	}
 
 	[Fact]

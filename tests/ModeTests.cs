@@ -131,6 +131,8 @@ public class ModeTests : GameTest
 		Engine.Run(1);
 		Assert.Equal(((Color)ready, false), (ult.CdImage.color, ult.UltimateParticle.activeSelf));
 		Assert.Equal(1, Played("What"));
+		ult.ActiveUltimate();
+		Assert.Equal(new[] { 200f, 200f }, Loss(0.4f));
 	}
 
 	[Fact]
@@ -362,7 +364,7 @@ public class ModeTests : GameTest
 			foreach (var r in new[] { stuck, pushing })
 			{
 				var spot = Point(r.transform.position, 0, r.gameObject);
-				Point(r.transform.position + Vector3.right * 0.2f, 0, spot.gameObject);
+				foreach (var x in new[] { 0.2f, 1f }) Point(r.transform.position + Vector3.right * x, 0, spot.gameObject);
 				Add<RestartOnCollisions>(r.gameObject, c => c.RaysSpot = spot.gameObject);
 			}
 			Box("wall", V(10, 0, 40));

@@ -1,5 +1,5 @@
 // Stand-in for the engine's standard-assets car controller: a small kinematic car that turns and moves its own transform,
-// and, given a Length, is solid: it stops short (half its Length from its pivot) of another object's collider in its way.
+// and, given a Length, is solid: it stops short (half its Length from its pivot) of any collider in its way but its own.
 using UnityEngine;
 
 public class CarController : MonoBehaviour
@@ -19,7 +19,7 @@ public class CarController : MonoBehaviour
 		CurrentSpeed = Mathf.Lerp(CurrentSpeed, target, Acceleration * Time.deltaTime);
 		transform.Rotate(new Vector3(0f, steering * TurnSpeed * Time.deltaTime * CurrentSpeed / MaxSpeed, 0f));
 		float step = CurrentSpeed * Time.deltaTime;
-		if (Length > 0f && Physics.Raycast(transform.position, transform.forward * (step < 0f ? -1f : 1f), out var hit, Mathf.Abs(step) + Length / 2f) && hit.transform.root != transform.root)
+		if (Length > 0f && Physics.Raycast(transform.position, transform.forward * (step < 0f ? -1f : 1f), out var hit, Mathf.Abs(step) + Length / 2f) && hit.collider.GetComponentInParent<CarController>() != this)
 			CurrentSpeed = 0f;
 		else
 			transform.position += transform.forward * step;
