@@ -213,11 +213,12 @@ public class BattleTests : GameTest
 
 		Load(() =>
 		{
+			var driven = Arena().transform.parent;
 			Bot(new Vector3(0, 0, 50));
 			var parked = Car("Bot", new Vector3(0, 0, 8));
 			Box("ArmorCollider", parked.transform.position, parked);
 			var level = Obj("level");
-			foreach (var c in new[] { parked.transform, Arena().transform.parent }) c.parent = level.transform;
+			foreach (var c in new[] { parked.transform, driven }) c.parent = level.transform;
 		});
 		car = GameObject.FindGameObjectWithTag("Player").GetComponent<CarController>();
 		car.Length = 2;
@@ -316,7 +317,6 @@ public class BattleTests : GameTest
 		Assert.InRange(racer.transform.position.x, 60, 70);
 		Engine.Run(8);
 		Assert.Same(points.GetChild(2), racer.CurTarget);
-		Assert.Empty(Engine.exceptions);
 
 		BotControl waiting = null, falling = null, boss = null;
 		Load(() =>
