@@ -111,6 +111,13 @@ public class BannerController : MonoBehaviour {
 		CancelInvoke("TimeUp");
 	}
 
+	void OnDestroy () {
+		AMEvents.Ad.Interstitial.Impression -= PreLoadOff;
+		AMEvents.Ad.Interstitial.VideoImpression -= PreLoadOff;
+		AMEvents.Ad.Interstitial.Finished -= closeBannerPanel;
+		AMEvents.Ad.Interstitial.VideoFinished -= closeBannerPanel;
+	}
+
 	void TimeUp () {
 		bannerPanel.SetActive(false);
 		if(localInterface != null){

@@ -162,7 +162,8 @@ public class BotControl : MonoBehaviour
 
                 if (NormalBot)
                 {
-                    if (WinLost.achivTimer > WinLost.achivTimer - 15f && !AchivEvents.Instance.complateAchiv[3])//Achiv3 Месть за плохие дороги
+                    // Only kills in the first 15 s count; achivTimer starts at 20.
+                    if (WinLost.achivTimer > 5f && !AchivEvents.Instance.complateAchiv[3])//Achiv3 Месть за плохие дороги
                     {
                         AchivEvents.Instance.EnableAchivEvent(3, 2);
                     }

@@ -64,6 +64,15 @@ public class CustomAudioSource : MonoBehaviour
         }
     }
 
+    private void OnEnable()
+    {
+        // On the first enable Start subscribes instead.
+        if (source)
+        {
+            Subscribe();
+        }
+    }
+
     private void OnDisable()
     {
         Unsubscribe();
@@ -98,7 +107,8 @@ public class CustomAudioSource : MonoBehaviour
             if (NGameMenu.Instance.State != NGameMenu.NGameMenuState.None)
             {
                 // Pause runs every frame while the menu stays in a matching state. needToContinue
-                // keeps the value set on the first call, when the source was still playing.
+                // keeps the value set on the first call, when the source was still playing or its
+                // loop was waiting.
                 if ((MuteOnPause && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Pause) ||
                     (MuteOnEnd && (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Loss || NGameMenu.Instance.State == NGameMenu.NGameMenuState.Win)))
                 {
@@ -156,8 +166,9 @@ public class CustomAudioSource : MonoBehaviour
 
     public void Stop()
     {
-        // Cancelling Play stops the custom loop from rescheduling itself.
+        // Cancelling Play and Play_Internal stops the custom loop and a delayed play.
         CancelInvoke("Play");
+        CancelInvoke("Play_Internal");
         if (!source)
         {
             // The source is fetched here because Stop may be called before Start has run.
@@ -172,6 +183,11 @@ public class CustomAudioSource : MonoBehaviour
 
     public void Pause()
     {
+        // A loop waiting for its next clip continues on Resume too.
+        if (IsInvoking("Play"))
+        {
+            needToContinue = true;
+        }
         CancelInvoke("Play");
         if (!source)
         {

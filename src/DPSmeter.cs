@@ -45,9 +45,8 @@ public class DPSmeter : MonoBehaviour
             // and has five entries, so BotsDps must not exceed five.
             AllDamage += BotsDps[i] - test[i];
             test[i] += (BotsDps[i] - test[i]);
-            // Each slider shows that slot's share of total damage; while AllDamage is zero this
-            // divides by zero.
-            Sliders[i].value = BotsDps[i] / AllDamage;
+            // Each slider shows that slot's share of total damage, or zero while none is dealt.
+            Sliders[i].value = AllDamage > 0 ? BotsDps[i] / AllDamage : 0;
             DpsText[i].text = "" + BotsDps[i];
         }
     }

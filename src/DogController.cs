@@ -61,8 +61,9 @@ public class DogController : MonoBehaviour {
 	}
 
 	private void Attack(){
-		// CurObstacle must carry ArmorBeh when Attack fires.
-		BotController.CurObstacle.GetComponent<ArmorBeh>().TakeDamage(Damage,BotController.CurObstacle.transform.position);
+		// CurObstacle, unless destroyed since the trigger, must carry ArmorBeh.
+		if (BotController.CurObstacle != null)
+			BotController.CurObstacle.GetComponent<ArmorBeh>().TakeDamage(Damage,BotController.CurObstacle.transform.position);
 		// The integer Random.Range excludes its maximum, so the clip suffix is 1 to 4.
 		SoundPlayer.Instance.Play("robot_sound1"+Random.Range(1,5),2);
 	}

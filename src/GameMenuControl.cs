@@ -37,7 +37,8 @@ public class GameMenuControl : MonoBehaviour {
 			// it is checked for null before use.
 			if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) {
 				Normals.SetActive (true);
-				NoInternet.SetActive (false);
+				if (NoInternet != null)
+					NoInternet.SetActive (false);
 
 			} else {
 				if (NoInternet != null) {

@@ -30,7 +30,8 @@ public class SimpleFpsCounter : MonoBehaviour
     {
         // The rect is converted once, so later resizes or InfoRect edits don't move the label.
         infoRect = ConvertRect(InfoRect);
-        style.fontSize = 32;
+        style.fontSize = (int)FontSize;
+        style.normal.textColor = FontColor;
         style.fontStyle = FontStyle.Bold;
     }
 

@@ -37,7 +37,7 @@ public class SoundWeaponController : MonoBehaviour {
     {
 
         // Volume is set every frame, overriding the value chosen in Start.
-        if (Time.timeScale < 1)
+        if (Time.timeScale < 1 || !UserSettings.SoundEnabled)
         {
             ASource.volume = 0;
         }

@@ -11,10 +11,10 @@ public class Sverlo : MonoBehaviour
     public int BotName = 10;
     public bool BossPlayer;
     /// <summary>
-    /// The first hit can land only after 0.1 s.
+    /// The first hit can land only after 0.1 s, and each next one 0.1 s after the last.
     /// </summary>
     float delay = 0.1f;
-    float  maxDelay;
+    float  maxDelay = 0.1f;
 
     void Start()
     {

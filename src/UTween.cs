@@ -65,8 +65,8 @@ public abstract class UTween : MonoBehaviour {
 				//  initialise unscaled time tracking parameters
 				float time = 0f;
 				
-				// time is sampled before each increase, so the last Effect call gets a value below
-				// Duration, never Duration itself.
+				// time is sampled before each increase, so the loop's last Effect call gets a value
+				// below Duration; Effect(Duration) follows the loop.
 				while (time < Duration) {
 					//  wait until the end of the frame
 					yield return new WaitForEndOfFrame();
@@ -88,6 +88,7 @@ public abstract class UTween : MonoBehaviour {
 					time += Time.deltaTime;
 				}
 			}
+			Effect(Duration);
 			
 			//  if the tween is set to playstyle pingpong, play the tween in reverse order 
 			if (PlayStyle == Style.PingPong) {

@@ -55,7 +55,7 @@ public class WinLost : MonoBehaviour {
 	}
 	
 	void LateUpdate () {
-		// stop makes the win and loss checks fire at most once.
+		// stop makes the win or the loss fire at most once; a win in the same frame goes first.
 		if (stop == false) {
 			if (GlobalStats.Instance.Enemys <= 0 && NGameMenu.Instance.State != NGameMenu.NGameMenuState.Win) {
 				SoundPlayer.Instance.Play ("win",1f);
@@ -71,7 +71,7 @@ public class WinLost : MonoBehaviour {
 				PlayerPrefsHelper.SetInt ("ComplateLevel" + LevelLoader.Instance.selectedLevel, 2);
 			}
 			// Defeat triggers at 10 HP or below, not at zero.
-			if (PlayerHp.CurHp <= 10f) {
+			else if (PlayerHp.CurHp <= 10f) {
 				SoundPlayer.Instance.Play ("lose",1f);
 				OnLose ();
 				stop = true;

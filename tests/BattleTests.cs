@@ -294,6 +294,11 @@ public class BattleTests : GameTest
 		Assert.Equal(2, GlobalStats.Instance.Enemys);
 		Assert.Equal(2, Clones("fx"));
 		Assert.Equal(4, PlayerPrefs.GetInt("achivNumber3"));
+		Engine.Run(5);
+		d.Die = true;
+		Engine.Frame();
+		Assert.True(d == null);
+		Assert.Equal(4, PlayerPrefs.GetInt("achivNumber3"));
 	}
 
 	[Fact]
@@ -409,8 +414,8 @@ public class BattleTests : GameTest
 		Engine.Frame();
 		Assert.Equal(10, PlayerPrefs.GetInt("achivNumber2"));
 		Engine.Run(2.28f);
-		Assert.Equal(new float[] { 20, 126, 126, 20, 5, 126, 26, 121, 8, 0 }, hit.Select(h => h.MaxHp - h.CurHp));
-		Assert.Equal(new float[] { 20, 126, 26, 121, 0 }, DPSmeter.Instance.BotsDps);
+		Assert.Equal(new float[] { 20, 126, 126, 20, 5, 126, 26, 25, 8, 0 }, hit.Select(h => h.MaxHp - h.CurHp));
+		Assert.Equal(new float[] { 20, 126, 26, 25, 0 }, DPSmeter.Instance.BotsDps);
 		Assert.True(GameObject.Find("Mace").GetComponent<Animator>().GetBool("attack"));
 		Assert.True(hit[2].StartFire && hit[2].BodyParticles[3].isPlaying && hit[2].BotController.Die);
 		Assert.Same(GameObject.Find("Magnit").transform, hit[3].transform.parent);

@@ -412,7 +412,7 @@ public class ModeTests : GameTest
 			var p = Objs(7);
 			Add<GameMenuControl>(g => { g.PausePanel = p[0]; g.UserControll = p[1]; g.WinContainer = p[2]; g.LoseContainer = p[3]; g.ShopWindow = p[4]; g.NoInternet = p[5]; g.Normals = p[6]; });
 			music = Source<RandomTrack>(t => t.AllClips = new[] { new AudioClip("m1", 60), new AudioClip("m2", 60) });
-			loop = Source<CustomAudioSource>(c => { c.AutoPlay = c.CustomLoop = true; c.LoopInterval = 1; c.LoopSounds = new[] { new AudioClip("l1", 1), new AudioClip("l2", 1) }; });
+			loop = Source<CustomAudioSource>(c => { c.AutoPlay = c.CustomLoop = true; c.LoopInterval = 2; c.LoopSounds = new[] { new AudioClip("l1", 1), new AudioClip("l2", 1) }; });
 			costil = Source<SoundCostil>(null);
 			engine = Source<MyWeaponSoundControl>(m => m.Volume = 0.5f);
 			bot = Bot(V(0, 0, 10), 100);
@@ -421,7 +421,7 @@ public class ModeTests : GameTest
 			Add<SoundWeaponController>(w.gameObject, s => { s.Idle = idle; s.Hight = hit; });
 		});
 		Engine.Run(1.1f);
-		Assert.True(music.isPlaying && loop.isPlaying && loop.clip.name[0] == 'l');
+		Assert.True(music.isPlaying && !loop.isPlaying && loop.clip.name[0] == 'l');
 		Assert.Equal((1f, 0.5f, 0.25f, 0.4f, idle), (loop.spatialBlend, costil.volume, engine.volume, weapon.volume, weapon.clip));
 		NGameMenu.Instance.OnPauseButton_Click();
 		Engine.Run(0.1f);
@@ -429,6 +429,10 @@ public class ModeTests : GameTest
 		NGameMenu.Instance.OnPlayBackButton_Click();
 		Engine.Run(0.1f);
 		Assert.True(music.isPlaying && loop.isPlaying);
+		UserSettings.SetSoundEnabled(false);
+		Engine.Frame();
+		Assert.Equal(0f, weapon.volume);
+		UserSettings.SetSoundEnabled(true);
 		bot.transform.position = V(0, 0, 1.5f);
 		Engine.Frame();
 		Assert.Equal((hit, true), (weapon.clip, weapon.isPlaying));
@@ -440,7 +444,7 @@ public class ModeTests : GameTest
 	[Fact]
 	public void SoundPlayerPlaysNamedClipsAtSetVolumeAndDelayedSoundsEnd()
 	{
-		AudioSource sfx = null;
+		AudioSource sfx = null, late = null;
 		UserSettings.SetSoundVolume(0.5f);
 		Arena(() =>
 		{
@@ -448,14 +452,17 @@ public class ModeTests : GameTest
 			Add<RandomSparks>(r => r.PlayTime = 0.5f);
 			sfx = Source<CustomAudioSource>(c => { c.AutoPlay = c.DestroyOnEnd = true; c.DelayedStart = 0.5f; });
 			sfx.clip = new AudioClip("boom", 1);
+			late = Source<CustomAudioSource>(c => { c.AutoPlay = true; c.DelayedStart = 0.5f; });
+			late.clip = new AudioClip("hum", 1);
 			Add<StepSound>();
 			Bot(V(0, 0, 20));
 		});
 		var shots = Speaker.oneShots;
 		Assert.Contains(("321", 1f), shots.Select(s => (s.clip.name, s.volume)));
 		Assert.False(sfx.enabled);
+		late.GetComponent<CustomAudioSource>().Stop();
 		Engine.Run(0.6f);
-		Assert.True(sfx.enabled && sfx.isPlaying);
+		Assert.True(sfx.enabled && sfx.isPlaying && !late.isPlaying);
 		Assert.Equal(2, shots.Count(s => s.clip.name.StartsWith("spark") && s.volume == 0.5f));
 		GameObject.Find("StepSound").GetComponent<StepSound>().PLaySoundStep();
 		Assert.Equal(("robot_step", 0.6f), (shots.Last().clip.name, shots.Last().volume));

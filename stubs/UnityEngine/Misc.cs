@@ -144,17 +144,18 @@ namespace UnityEngine
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
-	/// <summary>Plays nothing aloud: it keeps what it was told to play.</summary>
+	/// <summary>Plays nothing aloud: it keeps what it was told to play, and a clip ends after its length.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
 		public float spatialBlend;
-		public bool isPlaying { get; private set; }
+		float end;
+		public bool isPlaying => Time.unscaledTime < end;
 		public readonly List<(AudioClip clip, float volume)> oneShots = new List<(AudioClip, float)>();
-		public void Play() => isPlaying = clip != null;
-		public void Pause() => isPlaying = false;
-		public void Stop() => isPlaying = false;
+		public void Play() => end = clip == null ? 0f : Time.unscaledTime + clip.length;
+		public void Pause() => end = 0f;
+		public void Stop() => end = 0f;
 		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) => oneShots.Add((oneShot, volumeScale * volume));
 	}
 
