@@ -25,6 +25,7 @@ public class CustomAudioSource : MonoBehaviour
     private AudioSource source;
     private float preferredVolume;
     private bool needToContinue;
+    private bool pausedMidClip;
 
     private void Start()
     {
@@ -196,6 +197,7 @@ public class CustomAudioSource : MonoBehaviour
         if (source.isPlaying)
         {
             needToContinue = true;
+            pausedMidClip = true;
         }
         source.Pause();
     }
@@ -209,7 +211,20 @@ public class CustomAudioSource : MonoBehaviour
         if (needToContinue)
         {
             needToContinue = false;
-            Play_Internal();
+            if (pausedMidClip)
+            {
+                // The clip goes on from where it was paused; a loop waits a full interval again.
+                pausedMidClip = false;
+                source.UnPause();
+                if (CustomLoop)
+                {
+                    Invoke("Play", LoopInterval);
+                }
+            }
+            else
+            {
+                Play_Internal();
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Each physics step casts a short ray from every transform under MainCheck. Hits go to whichever
@@ -30,6 +31,7 @@ public class WeaponsDamage : MonoBehaviour {
 
 	private bool Player;
 	private int killed;
+	private HashSet<ArmorBeh> killedBodies = new HashSet<ArmorBeh>();
 	void Start () {
 		// The else-if chain stops at the first weapon component found, so at most one of these
 		// fields is ever non-null.
@@ -121,10 +123,9 @@ public class WeaponsDamage : MonoBehaviour {
 						if(botPenaScript!=null){
 							botPenaScript.AttackEnemy(hit.point,hit.collider.gameObject, ArmorD);
 						}
-						// This runs after the weapon has attacked. killed counts ray hits on a
-						// body at or below 10 HP, not distinct enemies, so the third such hit
-						// (killed > 2) requests achievement 2.
-						if(ArmorD.ArmorType == ArmorBeh.enArmorType.body && ArmorD.CurHp<=10f && Player){
+						// This runs after the weapon has attacked. killed counts distinct bodies
+						// hit at or below 10 HP, so the third one (killed > 2) requests achievement 2.
+						if(ArmorD.ArmorType == ArmorBeh.enArmorType.body && ArmorD.CurHp<=10f && Player && killedBodies.Add(ArmorD)){
 							killed++;
 							if(killed>2 && !AchivEvents.Instance.complateAchiv[2]){
 								AchivEvents.Instance.EnableAchivEvent(2,10);

@@ -410,9 +410,7 @@ public class BattleTests : GameTest
 		});
 		Input.keysDown.Add(KeyCode.Space);
 		Engine.Run(0.2f);
-		Assert.Equal(0, PlayerPrefs.GetInt("achivNumber2"));
 		Engine.Frame();
-		Assert.Equal(10, PlayerPrefs.GetInt("achivNumber2"));
 		Engine.Run(2.28f);
 		Assert.Equal(new float[] { 20, 126, 126, 20, 5, 126, 26, 25, 8, 0 }, hit.Select(h => h.MaxHp - h.CurHp));
 		Assert.Equal(new float[] { 20, 126, 26, 25, 0 }, DPSmeter.Instance.BotsDps);
@@ -426,7 +424,7 @@ public class BattleTests : GameTest
 		Assert.Equal(70, body.CurHp);
 		Assert.Null(GameObject.Find("MinaBeh"));
 		Assert.True(!hypnotised.enabled && hypnotised.GetComponent<CarUserControl>().enabled && !hypnotised.GetComponent<BotsLevelNormal>().enabled);
-		Assert.Equal(new[] { 10, 10, 10, 1, 1, 1 }, new[] { 0, 2, 10, 13, 18, 21 }.Select(n => PlayerPrefs.GetInt("achivNumber" + n)));
+		Assert.Equal(new[] { 10, 0, 10, 1, 1, 1 }, new[] { 0, 2, 10, 13, 18, 21 }.Select(n => PlayerPrefs.GetInt("achivNumber" + n)));
 		Engine.Run(8);
 		Assert.True(hypnotised.enabled && !hypnotised.GetComponent<CarUserControl>().enabled && hypnotised.GetComponent<BotsLevelNormal>().enabled);
 

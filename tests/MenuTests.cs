@@ -247,7 +247,7 @@ public class MenuTests : GameTest
 
 		a.ShowAchivDiscription(2);
 		Assert.Equal("10", On(a.AchivDiscriptionWindow, a.MainAchivWindow));
-		Assert.Equal(("Description", "Land three blows on enemy robots that are already wrecked.", "achiv2"), (a.WindowTitle.text, a.Discription.text, a.AchivDiscriptionImage.sprite.name));
+		Assert.Equal(("Description", "Finish off three enemy robots with your weapon.", "achiv2"), (a.WindowTitle.text, a.Discription.text, a.AchivDiscriptionImage.sprite.name));
 		a.Back(); Engine.Frame();
 		Assert.Equal("011", On(a.AchivDiscriptionWindow, a.MainAchivWindow, m.AchivmentsWindow));
 		Assert.Equal("Achievements", a.WindowTitle.text);

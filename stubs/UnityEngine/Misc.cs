@@ -150,12 +150,13 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public float spatialBlend;
-		float end;
+		float end, left;
 		public bool isPlaying => Time.unscaledTime < end;
 		public readonly List<(AudioClip clip, float volume)> oneShots = new List<(AudioClip, float)>();
 		public void Play() => end = clip == null ? 0f : Time.unscaledTime + clip.length;
-		public void Pause() => end = 0f;
-		public void Stop() => end = 0f;
+		public void Pause() => (left, end) = (isPlaying ? end - Time.unscaledTime : left, 0f);
+		public void UnPause() => (end, left) = (Time.unscaledTime + left, 0f);
+		public void Stop() => end = left = 0f;
 		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) => oneShots.Add((oneShot, volumeScale * volume));
 	}
 
