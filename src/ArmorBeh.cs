@@ -121,7 +121,7 @@ public class ArmorBeh : MonoBehaviour
 			// Only enemy vehicles get a floating bar, so enemySlider is non-null only when player
 			// is also assigned below.
 			if (!Player && !MiniBot) {				
-				GameObject heb = (GameObject)Instantiate(EnemyBar, transform.position, Quaternion.identity);
+				GameObject heb = Instantiate(EnemyBar, transform.position, Quaternion.identity);
 				heb.transform.parent = GameObject.FindGameObjectWithTag ("MainCanvas").transform;
 				enemySlider = heb.GetComponent<Slider>();
 			}

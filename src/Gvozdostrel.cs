@@ -32,7 +32,7 @@ public class Gvozdostrel : MonoBehaviour {
         {
             // Damage is scaled by the global WinLost.BotsDamage multiplier.
             ABScript.TakeDamage(Damage * WinLost.BotsDamage, hitPoint);
-            GameObject bullet = Instantiate(Bullet, SpawnPoint.position, transform.rotation) as GameObject;
+            GameObject bullet = Instantiate(Bullet, SpawnPoint.position, transform.rotation);
             bullet.GetComponent<Rigidbody>().AddForce(transform.forward * 7000);
 
             // The target is pushed forward while this vehicle recoils backward and is lifted.

@@ -125,10 +125,8 @@ public class InappController : MonoBehaviour {
 
 		// The product ID must parse as an integer index into the store's consumables. The gold
 		// granted comes from that entry's value.
-		string nameid = item.id;
-
 		//Do some logic after buying item
-		GlobalStats.Instance.GetGold(PELLATORStoreManager.Instance.consumables[int.Parse(nameid)].value);
+		GlobalStats.Instance.GetGold(PELLATORStoreManager.Instance.consumables[int.Parse(item.id)].value);
 			MenuController.Instance.RefreshMoney ();
 	}
 

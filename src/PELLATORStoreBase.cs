@@ -40,11 +40,11 @@ public class PELLATORStoreBase
 		Debug.Log(string.Format("[DDDSTORE]: Purchased {0}", item.id));
 		if (item is PELLATORItemNonconsumable)
 		{
-			(item as PELLATORItemNonconsumable).bought = true;
+			item.bought = true;
 		}
 		if (item is PELLATORItemSubscription)
 		{
-			(item as PELLATORItemSubscription).bought = true;
+			item.bought = true;
 		}
 		if (callback != null)
 		{		

@@ -60,11 +60,7 @@ public class PELLATORStoreManager : MonoBehaviour
 		{
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				 var innerParams = AMConfigsParser.AMBuildParamsInside;
-           
-				string innerID = innerParams.innerID;
-				
-				if (innerID.Contains("google"))
+				if (AMConfigsParser.AMBuildParamsInside.innerID.Contains("google"))
 				{
 					store = new PELLATORStoreGoogle();
 				}
