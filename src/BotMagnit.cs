@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// On the first ray hit against an "ArmorCollider" the bot attaches itself to that collider. flag
+/// On the first ray hit against an "ArmorCollider" the bot attaches itself to that collider. attached
 /// makes this happen only once.
 /// </summary>
 public class BotMagnit : MonoBehaviour {
@@ -9,7 +9,7 @@ public class BotMagnit : MonoBehaviour {
     public Transform MainCheck;
     public float RayCastLenght = 0.8f;
 
-    bool flag;
+    bool attached;
 
     Vector3 centerMass = new Vector3(0f, -5f, 0f);
 
@@ -24,7 +24,7 @@ public class BotMagnit : MonoBehaviour {
     void Update() {
 
 
-        if (!flag) {
+        if (!attached) {
             Debug.DrawLine(MainCheck.position, MainCheck.position + RayCastLenght * MainCheck.forward);
 
             RaycastHit hit;
@@ -52,7 +52,7 @@ public class BotMagnit : MonoBehaviour {
                     Destroy(GetComponentInParent<Rigidbody>());
 
 
-                    flag = true;
+                    attached = true;
                     Invoke("DestroyMagnit", 10f);
 
                     if (!AchivEvents.Instance.complateAchiv[9])

@@ -24,15 +24,15 @@ public class ButTrap : MonoBehaviour {
         distanceToPlayer = Vector3.Distance(transform.position, target.position);
     }
     Vector3 spawnPoint;
-    bool flag;
+    bool fired;
 	// Update is called once per frame
 	void Update () {
-        // flag makes the trap fire only once.
-        if (distanceToPlayer < 10&&!flag)
+        // fired makes the trap fire only once.
+        if (distanceToPlayer < 10&&!fired)
         {
             TP.enabled = true;
             TP.ResetToBeginning();
-            flag = true;
+            fired = true;
 
             Instantiate(DestroyParticles, spawnPoint, Quaternion.identity);
             SoundPlayer.Instance.Play("14drill_out", 0.1f);

@@ -13,7 +13,7 @@ public class DPSmeter : MonoBehaviour
     Text[] DpsText;
 
     bool Result;
-    float[] test = new float[5];
+    float[] lastDps = new float[5];
 
     private void Awake()
     {
@@ -41,10 +41,10 @@ public class DPSmeter : MonoBehaviour
     {
         for (int i = 0; i < BotsDps.Length; i++)
         {
-            // Adds only the increase since the last tick; test holds the last seen value per slot
+            // Adds only the increase since the last tick; lastDps holds the last seen value per slot
             // and has five entries, so BotsDps must not exceed five.
-            AllDamage += BotsDps[i] - test[i];
-            test[i] += (BotsDps[i] - test[i]);
+            AllDamage += BotsDps[i] - lastDps[i];
+            lastDps[i] += (BotsDps[i] - lastDps[i]);
             // Each slider shows that slot's share of total damage, or zero while none is dealt.
             Sliders[i].value = AllDamage > 0 ? BotsDps[i] / AllDamage : 0;
             DpsText[i].text = "" + BotsDps[i];

@@ -7,7 +7,7 @@ public class FlagController : MonoBehaviour
 	public FlagBeh RedFc;
 	public FlagBeh GreenFc;
 
-	bool flag;
+	bool finished;
     /// <summary>
     /// Match length in seconds; 360 is six minutes.
     /// </summary>
@@ -24,7 +24,7 @@ public class FlagController : MonoBehaviour
             Timer -= Time.deltaTime;
         else
         {
-            if (!flag)
+            if (!finished)
             {
                 // Bots winning outright is a loss; a tie counts as a win for the player.
                 if (RedFc.Score < GreenFc.Score)
@@ -36,7 +36,7 @@ public class FlagController : MonoBehaviour
                     WinLost.Instance.OnWin();
                 }
                 // Latches so the result is raised only once.
-                flag = true;
+                finished = true;
             }
             
         }

@@ -22,7 +22,7 @@ public class FootbollController : MonoBehaviour {
 	public Text TimerLabel;
 
 
-	bool flag;
+	bool scored;
 	bool stopper;
 
 	// Use this for initialization
@@ -117,18 +117,18 @@ public class FootbollController : MonoBehaviour {
 
 	IEnumerator GetScore(Collider col, bool redTeam){
 		yield return new WaitForSeconds (0.1f);
-		// The ball can stay on the ray for several frames and start several coroutines. flag makes
+		// The ball can stay on the ray for several frames and start several coroutines. scored makes
 		// sure only the first of them scores, and it stays set for 0.5 s.
-		if (!flag) {
+		if (!scored) {
 			col.transform.position = RespawnPoint.position;
 
 			if (redTeam) {GreenScore++; SoundPlayer.Instance.Play("_12point+",1f);} else { RedScore++; SoundPlayer.Instance.Play("_12point+",1f);}
-			flag = true;
+			scored = true;
 		}
 		RedTeam.text = "" + RedScore;
 		GreenTeam.text = "" + GreenScore;
 		yield return new WaitForSeconds (0.5f);
-		flag = false;
+		scored = false;
 	}	
 		
 }

@@ -8,7 +8,7 @@ public class Magnit : MonoBehaviour
 {
     public float Damage;
     public Rigidbody rb;
-    int i;
+    int captured;
     bool stopper;
     public int BotName = 10;
     GameObject[] allElements = new GameObject[40];
@@ -44,10 +44,10 @@ public class Magnit : MonoBehaviour
             target.transform.parent = transform;
             target.tag = "Untagged";
             rb.centerOfMass = new Vector3(0, 0,0 );
-            // i counts captured parts and indexes allElements.
-            allElements[i] = target;
+            // captured counts the captured parts and indexes allElements.
+            allElements[captured] = target;
             target.GetComponent<BoxCollider>().enabled = false;
-            i += 1;
+            captured += 1;
         }
 
     }

@@ -23,7 +23,7 @@ public class MenuViewerCameras : MonoBehaviour {
 
 	Vector3 startpostion;
 
-	int c;
+	int curCamera;
 	// Use this for initialization
 	void Start () {
 		count = Camers.Length;
@@ -32,7 +32,7 @@ public class MenuViewerCameras : MonoBehaviour {
 			Camers[i].SetActive(false);
 		}
 		Camers[0].SetActive (true);
-		c = 0;
+		curCamera = 0;
 	}
 	
 	void FixedUpdate () {
@@ -56,15 +56,15 @@ public class MenuViewerCameras : MonoBehaviour {
 			if(time >= TimeView)
 			{
 				// After the last camera it wraps around to index 0.
-				if(c < count - 1)
+				if(curCamera < count - 1)
 				{
-					Camers[c].SetActive(false);
-					c += 1;
-					Camers[c].SetActive(true);
+					Camers[curCamera].SetActive(false);
+					curCamera += 1;
+					Camers[curCamera].SetActive(true);
 				}else{
-					Camers[c].SetActive(false);
-					c = 0;
-					Camers[c].SetActive(true);
+					Camers[curCamera].SetActive(false);
+					curCamera = 0;
+					Camers[curCamera].SetActive(true);
 				}
 			
 

@@ -3,16 +3,16 @@ using UnityEngine;
 public class RandomTrack : MonoBehaviour {
 
     public AudioClip[] AllClips;
-    AudioSource AuidosS;
+    AudioSource ASource;
 
 	// Use this for initialization
 	void Start () {
-        AuidosS = GetComponent<AudioSource>();
+        ASource = GetComponent<AudioSource>();
 
 
         // Picks one clip at random; AllClips must not be empty.
-        AuidosS.clip = AllClips[Random.Range(0, AllClips.Length)];
-        AuidosS.Play();
+        ASource.clip = AllClips[Random.Range(0, AllClips.Length)];
+        ASource.Play();
     }
 
     void Update()
@@ -21,12 +21,12 @@ public class RandomTrack : MonoBehaviour {
         // repeats.
         if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Normal)
         {
-            if (!AuidosS.isPlaying)
-                AuidosS.Play();
+            if (!ASource.isPlaying)
+                ASource.Play();
         }
         else
         {
-            AuidosS.Pause();
+            ASource.Pause();
         }
     }
 }
