@@ -25,7 +25,7 @@ public class AchivMenuControlller : MonoBehaviour {
 	void Start () {
 		// Only the first six achievements count here, and AllChivs needs at least six images.
 		// curAchiv and complateCounter always end up equal.
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < maxAchiv; i++) {
 			
 			if (PlayerPrefs.GetInt ("achivNumber" + i) >= 10) {
 				curAchiv++;
@@ -36,12 +36,12 @@ public class AchivMenuControlller : MonoBehaviour {
 			}
 		}
 
-		CurAchivText.text = "" + curAchiv+"/6";
+		CurAchivText.text = "" + curAchiv+"/"+maxAchiv;
 		// Gives the slider a fraction from 0 to 1. For example, 3 done out of 6 gives 0.5.
 		AchivSlider.value = curAchiv / maxAchiv;
 
 		// The league window opens only when all six are done.
-		if (complateCounter >= 6) {
+		if (complateCounter >= maxAchiv) {
 			EnterLigaWindow.SetActive (true);
 			LigaDiscription.text = "You've completed all the tasks. You can now join the League and continue the game on a whole new level. You will have access to full customization, advanced missions, and more. Place your request and we will approve It as soon as possible.";
 

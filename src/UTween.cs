@@ -96,8 +96,8 @@ public abstract class UTween : MonoBehaviour {
 					//  initialise unscaled time tracking parameters, playing the animation backwards
 					float time = Duration;
 					
-					// Runs down to zero inclusive, which may call Effect with a small
-					// negative-free time just above zero.
+					// Runs down to zero inclusive, so the last Effect call gets a time at or
+					// just above zero.
 					while (time >= 0f) {
 						//  wait until the end of the frame
 						yield return new WaitForEndOfFrame();
